@@ -1,0 +1,9 @@
+/*
+ * An empty MonoBehaviour; attaching it adds no fields or behavior.
+ */
+using UnityEngine;
+
+public class StoreKitEventListener : MonoBehaviour {
+
+	
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class bossT : MonoBehaviour {
+	
+	void BoCut(){
+		transform.parent.gameObject.SendMessage("BoCut");
+	}
+	void BlowUp(float bt){
+		transform.parent.gameObject.SendMessage("BlowUp", bt);
+	}
+}
