@@ -565,7 +565,7 @@ public class SceneControl : MonoBehaviour
 			PlayerPrefs.SetInt ("renLevel", 0);
 	
 			PlayerPrefs.SetInt ("reborn", 2);
-			PlayerPrefs.SetInt ("watForSpend", 0);
+			PlayerPrefs.SetInt ("waitForSpend", 0);
 			PlayerPrefs.SetInt ("isGetGold", 1);
 			
 			PlayerPrefs.SetInt ("isRated", 0);
