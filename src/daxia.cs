@@ -1505,6 +1505,7 @@ public class daxia : MonoBehaviour {
 	}
 	
 	private void JianJineng(){
+		goldJia=1;expJia=1;xixueLv=0;haomoLv=1;isLjHuixue=false;
 		switch(PlayerPrefs.GetInt("jianType")){
 				case 0:
 					break;
