@@ -1464,7 +1464,7 @@ public class SceneControl : MonoBehaviour
 		int t = PlayerPrefs.GetInt ("reborn");
 		isReborn = true;
 	
-		if (t > useHsCount) {
+		if (t >= useHsCount) {
 		
 			Time.timeScale = 1f;
 		
