@@ -216,16 +216,24 @@ public class Host
 		return s;
 	}
 
-	// spawn PATH [COMPONENT ...] [at X Y Z] [layer N]: made as a prefab would be, missing parents too.
+	// spawn PATH [COMPONENT [FIELD=VALUE ...] ...] [at X Y Z] [layer N]: made as a prefab would be, missing parents too.
 	static void Spawn(string[] w)
 	{
 		List<Type> types = new List<Type>();
 		Vector3? at = null;
 		int? layer = null;
+		List<Tuple<int, FieldInfo, object>> sets = new List<Tuple<int, FieldInfo, object>>();   // FIELD=VALUE: a value the prefab holds
 		for (int i = 2; i < w.Length; i++)
 		{
 			if (w[i] == "at") { at = new Vector3(Num(w[i + 1]), Num(w[i + 2]), Num(w[i + 3])); i += 3; }
 			else if (w[i] == "layer") layer = Int(w[++i]);
+			else if (w[i].Contains("=") && types.Count > 0)
+			{
+				string[] kv = w[i].Split(new[] { '=' }, 2);
+				FieldInfo f = Member(types.Last(), kv[0]) as FieldInfo;
+				if (f == null) throw new Bad("no field " + types.Last().Name + "." + kv[0]);
+				sets.Add(Tuple.Create(types.Count - 1, f, Convert.ChangeType(kv[1], f.FieldType, CultureInfo.InvariantCulture)));
+			}
 			else types.Add(TypeNamed(w[i]));
 		}
 		GameObject g = null;
@@ -251,7 +259,8 @@ public class Host
 		if (at.HasValue) g.transform.position = at.Value;
 		// A new object wakes once all its parts are on, as an instantiated prefab does.
 		if (fresh) g.SetActive(false);
-		foreach (Type t in types) g.AddComponent(t);
+		List<Component> added = types.Select(t => g.AddComponent(t)).ToList();
+		foreach (Tuple<int, FieldInfo, object> kv in sets) kv.Item2.SetValue(added[kv.Item1], kv.Item3);
 		if (fresh) g.SetActive(true);
 	}
 }

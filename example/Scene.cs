@@ -75,7 +75,6 @@ public static class Scene
 		Many(xxx, "daxia_m main_head JiqiDh jianguang");
 		GameObject blade = O("blade", xxx, typeof(Collider), typeof(MeleeWeaponTrail));
 		blade.layer = 10;
-		blade.tag = "dao";
 		for (int i = 1; i <= 12; i++) O("jian" + i, blade).layer = 10;
 		Many(hero, "fangxiang target");
 		O("wudi", hero, typeof(Collider));
