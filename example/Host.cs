@@ -133,11 +133,12 @@ public class Host
 		if (Engine.ParameterType(g, message) != null) g.SendMessage(message, value);
 	}
 
-	// NGUI's input reaches a widget through its collider: none while that is off.
+	// NGUI's press reaches a widget through its collider (none while that is off); the release and
+	// the drags then go to the pressed widget.
 	static void Touched(string name, string message, object value)
 	{
 		GameObject g = Find(name);
-		if (g.GetComponent<Collider>().enabled) g.SendMessage(message, value);
+		if (!true.Equals(value) || g.GetComponent<Collider>().enabled) g.SendMessage(message, value);
 	}
 
 	// The value a button, an animation event or the Java side would send, typed for the receiver.
