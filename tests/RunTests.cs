@@ -322,10 +322,10 @@ public class RunTests
 		h.Do("send main FinishTip1");
 		Tip(h, 2);
 		Assert.Matches(@"\[spawn\] (zhuangai|cilun3) ", h.Do("frames 45"));   // AddTip2: things to jump
-		h.Do("send main FinishTip2");
+		h.Do("touch began 480 320\ntouch moved 480 400\nframes 20");   // the hero jumps: FinishTip2
 		Tip(h, 3);
 		Assert.Contains("[spawn] penhuo", h.Do("frames 45"));      // AddTip3: fire to dodge
-		h.Do("send main FinishTip3");
+		h.Do("touch began 480 320\ntouch moved 480 200");   // the hero dodges: FinishTip3
 		Tip(h, 4);
 		Assert.Contains("guai1 (", h.Do("frames 45"));       // AddTip4: monsters to kill
 		h.Do("send main FinishTip4");
