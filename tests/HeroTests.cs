@@ -3,6 +3,7 @@
 using System.Linq;
 using System.Text.RegularExpressions;
 using Xunit;
+using static Game;
 
 public class HeroTests
 {
@@ -13,15 +14,11 @@ public class HeroTests
 	// G1 on fresh prefs: a normal run (or the tutorial), with the prefs given set before the start.
 	static Host Run(string prefs = "", bool tutorial = false)
 	{
-		Host h = new Host(Game.NewPrefs());
-		h.Do((tutorial ? "" : "prefs isFirstRun 1\n") + string.Join("\n", prefs.Split(' ', System.StringSplitOptions.RemoveEmptyEntries).Select(p => "prefs " + p.Replace('=', ' ')))
-			+ "\nframes 61\nsend MenuControl OpenMainMenu\nframes 15\nsend MenuControl StartGame\nframes 120");
-		return h;
+		return Game.Run(string.Join("\n", prefs.Split(' ', System.StringSplitOptions.RemoveEmptyEntries).Select(p => "prefs " + p.Replace('=', ' '))), 120, tutorial);
 	}
 
 	static string Length(Host h, string bar, string first = "") { return Regex.Match(h.Do(first + "\nshow " + bar), "length=(\\S+)").Groups[1].Value; }
 	static string Alpha(Host h, string sprite) { return Regex.Match(h.Do("show " + sprite), "alpha=(\\S+)").Groups[1].Value; }
-	static string Text(Host h, string label) { return Regex.Match(h.Do("show " + label), "text=(.*)$").Groups[1].Value; }
 	static float Score(Host h) { return float.Parse(h.Do("get daxia_main daxia score").Substring(6), System.Globalization.CultureInfo.InvariantCulture); }
 
 	// G4

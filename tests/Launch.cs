@@ -20,6 +20,18 @@ public static class Game
 		host.Do("frames 61");
 		return host;
 	}
+
+	// A run started as a player does (G1), a normal one unless tutorial; setup: commands before the start.
+	public static Host Run(string setup = "", int frames = 60, bool tutorial = false)
+	{
+		Host host = new Host(NewPrefs());
+		host.Do((tutorial ? "" : "prefs isFirstRun 1\n") + setup + "\nframes 61\nsend MenuControl OpenMainMenu\nframes 15\nsend MenuControl StartGame\nframes " + frames);
+		return host;
+	}
+
+	public static bool Active(Host h, string obj) { return h.Do("show " + obj).Contains(" active=True"); }
+
+	public static string Text(Host h, string obj) { string s = h.Do("show " + obj); return s.Substring(s.IndexOf(" text=") + 6); }
 }
 
 public class LaunchTests

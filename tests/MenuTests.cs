@@ -1,6 +1,7 @@
 // Jobs M2-M11 (menu and store) driven through the host as a player would, then the rules they rest on.
 using System.IO;
 using Xunit;
+using static Game;
 
 public class MenuTests
 {
@@ -12,8 +13,6 @@ public class MenuTests
 		return h;
 	}
 
-	static bool On(Host h, string obj) { return h.Do("show " + obj).Contains(" active=True"); }
-	static string Text(Host h, string obj) { string s = h.Do("show " + obj); return s.Substring(s.IndexOf(" text=") + 6); }
 	static string Value(Host h, string obj) { string s = h.Do("show " + obj); return s.Substring(s.IndexOf(" value=") + 7); }
 	static string Pref(Host h, string key) { string s = h.Do("prefs " + key); return s.Substring(s.IndexOf('=') + 1); }
 
@@ -21,40 +20,40 @@ public class MenuTests
 	public void MenuScreensShowTheirPanels()
 	{
 		Host h = Menu("prefs highDis 321\nprefs golds 700\nprefs reborn 3");
-		Assert.True(On(h, "HomeM") && On(h, "HomeBackB"));
-		Assert.False(On(h, "PlayB") || On(h, "bottom"));
+		Assert.True(Active(h, "HomeM") && Active(h, "HomeBackB"));
+		Assert.False(Active(h, "PlayB") || Active(h, "bottom"));
 		Assert.Equal("700", Text(h, "goldNumL"));
 		Assert.Equal("3", Text(h, "hunshiNumL"));
 		h.Do("send MenuControl OpenStats");
-		Assert.True(On(h, "StatM") && !On(h, "HomeM"));
+		Assert.True(Active(h, "StatM") && !Active(h, "HomeM"));
 		Assert.Equal("321", Text(h, "highDisL"));
 		h.Do("send MenuControl StatsBack\nsend MenuControl OpenWuqi");
-		Assert.True(On(h, "wuqiM") && !On(h, "HomeM") && !On(h, "StatM"));
+		Assert.True(Active(h, "wuqiM") && !Active(h, "HomeM") && !Active(h, "StatM"));
 		Assert.Equal("depth=4", h.Do("get WuqiCamera Camera depth"));
 		h.Do("send MenuControl WuqiBack\nsend MenuControl OpenStore");
-		Assert.True(On(h, "StoreM") && !On(h, "wuqiM"));
+		Assert.True(Active(h, "StoreM") && !Active(h, "wuqiM"));
 		h.Do("send MenuControl StoreBack");
-		Assert.True(On(h, "HomeM") && !On(h, "StoreM"));
+		Assert.True(Active(h, "HomeM") && !Active(h, "StoreM"));
 		Assert.Contains("[java] GetCurPoints()", h.Do("send MenuControl GetGolds"));
-		Assert.True(On(h, "GetGoldsM") && On(h, "GetGbackB1") && !On(h, "GetGbackB2") && !On(h, "HomeM"));
+		Assert.True(Active(h, "GetGoldsM") && Active(h, "GetGbackB1") && !Active(h, "GetGbackB2") && !Active(h, "HomeM"));
 		h.Do("send MenuControl GetGoldsBack\nsend MenuControl ShowConfirm1\nsend MenuControl ShowConfirm2");
-		Assert.True(On(h, "HomeM") && !On(h, "GetGoldsM") && On(h, "ConfirmM1") && On(h, "ConfirmM2"));
+		Assert.True(Active(h, "HomeM") && !Active(h, "GetGoldsM") && Active(h, "ConfirmM1") && Active(h, "ConfirmM2"));
 		h.Do("send MenuControl CloseConfirm1\nsend MenuControl CloseConfirm2\nsend MenuControl BuyH1");
-		Assert.False(On(h, "ConfirmM1") || On(h, "ConfirmM2"));
+		Assert.False(Active(h, "ConfirmM1") || Active(h, "ConfirmM2"));
 		// ShowMessage (two arguments) is reached through the store: short of gold → guide → GetMoreGold.
 		h.Do("send MenuControl GetMoreGold");
-		Assert.True(On(h, "MessageBox") && On(h, "messageL1") && !On(h, "MessageButton"));
+		Assert.True(Active(h, "MessageBox") && Active(h, "messageL1") && !Active(h, "MessageButton"));
 		h.Do("send MenuControl CloseMess");
-		Assert.False(On(h, "MessageBox"));
+		Assert.False(Active(h, "MessageBox"));
 		Assert.Contains("hideBanner(True)", h.Do("send MenuControl HomeBack\nframes 20"));
-		Assert.False(On(h, "MainMenu"));
-		Assert.True(On(h, "PlayB") && On(h, "bottom"));
+		Assert.False(Active(h, "MainMenu"));
+		Assert.True(Active(h, "PlayB") && Active(h, "bottom"));
 		h.Do("send MenuControl GetGolds2\nframes 15");
-		Assert.True(On(h, "MainMenu") && On(h, "GetGoldsM") && On(h, "GetGbackB2") && !On(h, "HomeM"));
+		Assert.True(Active(h, "MainMenu") && Active(h, "GetGoldsM") && Active(h, "GetGbackB2") && !Active(h, "HomeM"));
 		h.Do("send MenuControl CloseStore\nframes 20");
-		Assert.False(On(h, "MainMenu"));
+		Assert.False(Active(h, "MainMenu"));
 		h.Do("send MenuControl OpenMainMenu2\nframes 15");
-		Assert.True(On(h, "HomeM") && !On(h, "HomeBackB"));
+		Assert.True(Active(h, "HomeM") && !Active(h, "HomeBackB"));
 		Assert.Contains("[quit]", h.Do("send MenuControl HomeBack"));
 	}
 
@@ -62,14 +61,14 @@ public class MenuTests
 	public void SettingsFlipButtonsSceneAndPrefsTogether()
 	{
 		Host h = Menu();
-		Assert.True(On(h, "bgmBt") && On(h, "yinxiaoBt") && On(h, "jcBt"));
+		Assert.True(Active(h, "bgmBt") && Active(h, "yinxiaoBt") && Active(h, "jcBt"));
 		h.Do("send MenuControl SwitchBgm\nsend MenuControl SwitchYinxiao\nsend MenuControl SwitchJc");
-		Assert.True(On(h, "bgmBf") && !On(h, "bgmBt") && On(h, "yinxiaoBf") && On(h, "jcBf") && !On(h, "jcBt"));
+		Assert.True(Active(h, "bgmBf") && !Active(h, "bgmBt") && Active(h, "yinxiaoBf") && Active(h, "jcBf") && !Active(h, "jcBt"));
 		Assert.Equal("mute=True\nmute=True\nisYinxiaoOn=False\nisFirst=False",
 			h.Do("get bgm1 AudioSource mute\nget bgm2 AudioSource mute\nget main SceneControl isYinxiaoOn\nget main SceneControl isFirst"));
 		Assert.Equal("bgm=0\nyinxiao=0\nisFirstRun=1", h.Do("prefs bgm\nprefs yinxiao\nprefs isFirstRun"));
 		h.Do("send MenuControl SwitchBgm\nsend MenuControl SwitchYinxiao\nsend MenuControl SwitchJc");
-		Assert.True(On(h, "bgmBt") && On(h, "yinxiaoBt") && On(h, "jcBt"));
+		Assert.True(Active(h, "bgmBt") && Active(h, "yinxiaoBt") && Active(h, "jcBt"));
 		Assert.Equal("mute=False\nisYinxiaoOn=True\nisFirst=True",
 			h.Do("get bgm1 AudioSource mute\nget main SceneControl isYinxiaoOn\nget main SceneControl isFirst"));
 		Assert.Equal("bgm=1\nyinxiao=1\nisFirstRun=0", h.Do("prefs bgm\nprefs yinxiao\nprefs isFirstRun"));
@@ -94,12 +93,12 @@ public class MenuTests
 		Assert.Equal("+15", Text(h, "jianL2"));
 		Assert.Equal("jianLevel=1", h.Do("prefs jianLevel"));
 		h.Do("send MenuControl SwordUp");
-		Assert.True(On(h, "ConfirmM3"));
+		Assert.True(Active(h, "ConfirmM3"));
 		Assert.Equal("jianLevel=1\ngolds=500", h.Do("prefs jianLevel\nprefs golds"));
 		h.Do("send MenuControl CloseStoreGuide");
-		Assert.False(On(h, "ConfirmM3"));
+		Assert.False(Active(h, "ConfirmM3"));
 		h.Do("send MenuControl SwordUp\nsend MenuControl GetMoreGold");
-		Assert.True(!On(h, "ConfirmM3") && !On(h, "StoreM") && On(h, "GetGoldsM") && On(h, "GetGbackB1"));
+		Assert.True(!Active(h, "ConfirmM3") && !Active(h, "StoreM") && Active(h, "GetGoldsM") && Active(h, "GetGbackB1"));
 	}
 
 	[Fact] // M5
@@ -109,9 +108,9 @@ public class MenuTests
 		h.Do("send MenuControl BuyH1\nsend MenuControl BuyH2\nsend MenuControl BuyH3");
 		Assert.Equal("golds=0\nreborn=482", h.Do("prefs golds\nprefs reborn"));
 		Assert.Equal("482", Text(h, "hunshiNumL"));
-		Assert.True(On(h, "messageL5") && On(h, "MessageButton"));
+		Assert.True(Active(h, "messageL5") && Active(h, "MessageButton"));
 		h.Do("send MenuControl CloseMess\nsend MenuControl BuyH1");
-		Assert.True(On(h, "ConfirmM3"));
+		Assert.True(Active(h, "ConfirmM3"));
 		Assert.Equal("reborn=482", h.Do("prefs reborn"));
 	}
 
@@ -147,23 +146,23 @@ public class MenuTests
 		Assert.Equal("isRated=1\nrateCount=0", h.Do("prefs isRated\nprefs rateCount"));
 		Assert.Contains("[java] Share1()", h.Do("send MenuControl Share1"));
 		h.Do("send MenuControl OpenStore\nsend MenuControl BuyH1");
-		Assert.True(On(h, "MessageBox"));
+		Assert.True(Active(h, "MessageBox"));
 		Assert.DoesNotContain("Share2()", h.Do("send MenuControl Share2\nframes 58"));
 		Assert.Contains("[java] Share2()", h.Do("frames 3"));
-		Assert.False(On(h, "MessageBox"));
+		Assert.False(Active(h, "MessageBox"));
 	}
 
 	[Fact] // M8
 	public void SkillIsBoughtWithGold()
 	{
 		Host h = Menu("prefs exp 4000\nprefs golds 6000", "send MenuControl OpenStore");
-		Assert.True(On(h, "JiNeng0/JnButton") && !On(h, "JiNeng0/JnLock") && !On(h, "JiNeng0/JnStar"));
+		Assert.True(Active(h, "JiNeng0/JnButton") && !Active(h, "JiNeng0/JnLock") && !Active(h, "JiNeng0/JnStar"));
 		Assert.Equal("5000", Text(h, "JiNeng0/JnButton/JnPri"));
 		h.Do("send JiNeng0 BuyJn");
-		Assert.True(On(h, "JiNeng0/JnStar") && !On(h, "JiNeng0/JnButton"));
+		Assert.True(Active(h, "JiNeng0/JnStar") && !Active(h, "JiNeng0/JnButton"));
 		Assert.Equal("jn_doublejump=1\ngolds=1000", h.Do("prefs jn_doublejump\nprefs golds"));
 		h.Do("send JiNeng1 BuyJn");
-		Assert.True(On(h, "ConfirmM3"));
+		Assert.True(Active(h, "ConfirmM3"));
 		Assert.Equal("jn_1000s=0", h.Do("prefs jn_1000s"));
 	}
 
@@ -171,16 +170,16 @@ public class MenuTests
 	public void SwordIsBoughtAndEquipped()
 	{
 		Host h = Menu("prefs jian2_j 1\nprefs jian3_j 1\nprefs golds 2500", "send MenuControl OpenWuqi\nframes 1");
-		Assert.True(On(h, "J2info/BuyInfo") && On(h, "J1info/YZbInfo"));
+		Assert.True(Active(h, "J2info/BuyInfo") && Active(h, "J1info/YZbInfo"));
 		Assert.Equal("2000", Text(h, "J2info/BuyInfo/priceL"));
 		h.Do("send J2info BuyJian");
-		Assert.True(On(h, "J2info/ZbInfo") && !On(h, "J2info/BuyInfo"));
+		Assert.True(Active(h, "J2info/ZbInfo") && !Active(h, "J2info/BuyInfo"));
 		Assert.Equal("jian2=1\ngolds=500", h.Do("prefs jian2\nprefs golds"));
 		h.Do("send J2info ZbJian");
 		Assert.Equal("jianType=1", h.Do("prefs jianType"));
-		Assert.True(On(h, "J2info/YZbInfo") && On(h, "J1info/ZbInfo") && !On(h, "J1info/YZbInfo"));
+		Assert.True(Active(h, "J2info/YZbInfo") && Active(h, "J1info/ZbInfo") && !Active(h, "J1info/YZbInfo"));
 		h.Do("send J3info BuyJian");
-		Assert.True(On(h, "ConfirmM3"));
+		Assert.True(Active(h, "ConfirmM3"));
 		Assert.Equal("depth=0\njian3=0", h.Do("get WuqiCamera Camera depth\nprefs jian3"));
 		h.Do("send MenuControl CloseStoreGuide");
 		Assert.Equal("depth=4", h.Do("get WuqiCamera Camera depth"));
@@ -190,17 +189,17 @@ public class MenuTests
 	public void CarouselDragsSnapsAndSteps()
 	{
 		Host h = Menu("", "send MenuControl OpenWuqi\nframes 1");
-		Assert.True(!On(h, "leftB") && On(h, "rightB") && !On(h, "JianLocker"));
+		Assert.True(!Active(h, "leftB") && Active(h, "rightB") && !Active(h, "JianLocker"));
 		Assert.Contains("pos=(-0.6, 0, 0)", h.Do("press SwitchProduct\ndrag SwitchProduct -400 0\nshow wuqiList"));
 		h.Do("release SwitchProduct\nframes 5");
 		Assert.Contains("pos=(-1, 0, 0)", h.Do("show wuqiList"));
 		Assert.Contains("pos=(-600, 0, 0)", h.Do("show JianInfo"));
-		Assert.True(On(h, "leftB") && On(h, "JianLocker"));
+		Assert.True(Active(h, "leftB") && Active(h, "JianLocker"));
 		h.Do("send SwitchProduct MoveRight\nframes 10");
 		Assert.Contains("pos=(-1200, 0, 0)", h.Do("show JianInfo"));
 		h.Do("send SwitchProduct MoveLeft\nframes 10\nsend SwitchProduct MoveLeft\nframes 10");
 		Assert.Contains("pos=(0, 0, 0)", h.Do("show JianInfo"));
-		Assert.True(!On(h, "leftB") && !On(h, "JianLocker"));
+		Assert.True(!Active(h, "leftB") && !Active(h, "JianLocker"));
 	}
 
 	[Fact] // M11
@@ -224,13 +223,13 @@ public class MenuTests
 		Assert.Equal("500 1500 5000 10000 15000 ", prices);
 		Assert.Equal("jianLevel=5\ngolds=8000", h.Do("prefs jianLevel\nprefs golds"));
 		Assert.Equal("1", Value(h, "swordLevels/L1"));
-		Assert.True(On(h, "swordMax") && !On(h, "swordAdd"));
+		Assert.True(Active(h, "swordMax") && !Active(h, "swordAdd"));
 		Assert.Equal("", Text(h, "swordPri"));
 		h.Do("send MenuControl SwordUp");
 		Assert.Equal("jianLevel=5\ngolds=8000", h.Do("prefs jianLevel\nprefs golds"));
 		// Saved level 5 on the other lines: the store opens on Max.
 		h = Menu("prefs renLevel 5\nprefs xueLevel 5\nprefs moLevel 5\nprefs golds 40000", "send MenuControl OpenStore");
-		Assert.True(On(h, "armorMax") && On(h, "xueMax") && On(h, "moMax") && !On(h, "armorAdd") && !On(h, "xueAdd") && !On(h, "moAdd"));
+		Assert.True(Active(h, "armorMax") && Active(h, "xueMax") && Active(h, "moMax") && !Active(h, "armorAdd") && !Active(h, "xueAdd") && !Active(h, "moAdd"));
 		Assert.Equal("1 1", Value(h, "xueLevels/L1") + " " + Value(h, "moLevels/L1"));
 		h.Do("send MenuControl ArmorUp\nsend MenuControl XueUp\nsend MenuControl MoUp");
 		Assert.Equal("golds=40000\nrenLevel=5", h.Do("prefs golds\nprefs renLevel"));
@@ -241,13 +240,13 @@ public class MenuTests
 	{
 		Host h = Menu("prefs golds 200\nprefs extra_golds 299", "send MenuControl OpenStore");
 		h.Do("send MenuControl XueUp");
-		Assert.True(On(h, "ConfirmM3"));
+		Assert.True(Active(h, "ConfirmM3"));
 		Assert.Equal("golds=200\nextra_golds=299\nxueLevel=0", h.Do("prefs golds\nprefs extra_golds\nprefs xueLevel"));
 		h.Do("send MenuControl CloseStoreGuide\nprefs extra_golds 300\nsend MenuControl XueUp");
-		Assert.False(On(h, "ConfirmM3"));
+		Assert.False(Active(h, "ConfirmM3"));
 		Assert.Equal("golds=0\nextra_golds=0\nxueLevel=1", h.Do("prefs golds\nprefs extra_golds\nprefs xueLevel"));
 		h.Do("prefs golds 9999\nsend MenuControl BuyH1");
-		Assert.True(On(h, "ConfirmM3"));
+		Assert.True(Active(h, "ConfirmM3"));
 		Assert.Equal("golds=9999\nreborn=2", h.Do("prefs golds\nprefs reborn"));
 	}
 
@@ -316,25 +315,25 @@ public class MenuTests
 		// Dragged past slot 0: clamped, released on 0.
 		h.Do("press SwitchProduct\ndrag SwitchProduct 300 0\nrelease SwitchProduct\nframes 5");
 		Assert.Contains("pos=(0, 0, 0)", h.Do("show wuqiList"));
-		Assert.False(On(h, "leftB"));
+		Assert.False(Active(h, "leftB"));
 		// Dragged 0.195 (tenths digit under 4): back to 0; 0.42: on to slot 1.
 		h.Do("press SwitchProduct\ndrag SwitchProduct -130 0\nrelease SwitchProduct\nframes 5");
 		Assert.Contains("pos=(0, 0, 0)", h.Do("show wuqiList"));
 		h.Do("press SwitchProduct\ndrag SwitchProduct -280 0\nrelease SwitchProduct\nframes 5");
 		Assert.Contains("pos=(-1, 0, 0)", h.Do("show wuqiList"));
-		Assert.True(On(h, "leftB"));
+		Assert.True(Active(h, "leftB"));
 		// Dragged past the last slot: clamped at -11, rightB hidden, released on 11, its sword unlocked.
 		Assert.Contains("pos=(-11, 0, 0)", h.Do("press SwitchProduct\ndrag SwitchProduct -9000 0\nshow wuqiList"));
-		Assert.False(On(h, "rightB"));
+		Assert.False(Active(h, "rightB"));
 		h.Do("release SwitchProduct\nframes 5");
 		Assert.Contains("pos=(-6600, 0, 0)", h.Do("show JianInfo"));
-		Assert.False(On(h, "JianLocker"));
+		Assert.False(Active(h, "JianLocker"));
 		// Back toward 0 by 0.15 (tenths digit 8): stays on 11; by 0.3 (digit 7): slot 10, rightB back.
 		h.Do("press SwitchProduct\ndrag SwitchProduct 100 0\nrelease SwitchProduct\nframes 5");
 		Assert.Contains("pos=(-11, 0, 0)", h.Do("show wuqiList"));
 		h.Do("press SwitchProduct\ndrag SwitchProduct 200 0\nrelease SwitchProduct\nframes 5");
 		Assert.Contains("pos=(-10, 0, 0)", h.Do("show wuqiList"));
-		Assert.True(On(h, "rightB") && On(h, "JianLocker"));
+		Assert.True(Active(h, "rightB") && Active(h, "JianLocker"));
 	}
 
 	[Fact]
@@ -343,31 +342,31 @@ public class MenuTests
 		Host h = Menu("prefs jian2_j 1\nprefs jian3_j 1\nprefs jian3 1\nprefs jianType 2");
 		for (int i = 1; i <= 11; i++) h.Do("prefs jian" + i + " 1");
 		h.Do("send MenuControl OpenWuqi\nframes 1");
-		Assert.True(On(h, "J1info/ZbInfo") && !On(h, "J1info/YZbInfo"));                          // owned
-		Assert.True(On(h, "J3info/YZbInfo") && On(h, "J3info/jianIntro") && !On(h, "J3info/ZbInfo")); // equipped
-		Assert.True(On(h, "J4info/UnlockInfo") && !On(h, "J4info/jianIntro") && !On(h, "J4info/ZbInfo")); // locked
-		Assert.True(On(h, "J12info/UnlockInfo"));
+		Assert.True(Active(h, "J1info/ZbInfo") && !Active(h, "J1info/YZbInfo"));                          // owned
+		Assert.True(Active(h, "J3info/YZbInfo") && Active(h, "J3info/jianIntro") && !Active(h, "J3info/ZbInfo")); // equipped
+		Assert.True(Active(h, "J4info/UnlockInfo") && !Active(h, "J4info/jianIntro") && !Active(h, "J4info/ZbInfo")); // locked
+		Assert.True(Active(h, "J12info/UnlockInfo"));
 		Assert.Equal("jian12_j=1", h.Do("prefs jian12_j"));   // the other eleven are owned
 		h.Do("send MenuControl WuqiBack\nsend MenuControl OpenWuqi");
-		Assert.True(On(h, "J12info/BuyInfo") && On(h, "J12info/jianIntro") && !On(h, "J12info/UnlockInfo")); // for sale
+		Assert.True(Active(h, "J12info/BuyInfo") && Active(h, "J12info/jianIntro") && !Active(h, "J12info/UnlockInfo")); // for sale
 		// Ten owned: the twelfth stays locked.
 		h = Menu("prefs jian2_j 1");
 		for (int i = 1; i <= 10; i++) h.Do("prefs jian" + i + " 1");
 		h.Do("send MenuControl OpenWuqi\nframes 1");
 		Assert.Equal("jian12_j=0", h.Do("prefs jian12_j"));
-		Assert.True(On(h, "J2info/ZbInfo") && !On(h, "J2info/BuyInfo"));
+		Assert.True(Active(h, "J2info/ZbInfo") && !Active(h, "J2info/BuyInfo"));
 	}
 
 	[Fact]
 	public void SkillLockedBelowItsLevel()
 	{
 		Host h = Menu("prefs exp 3999\nprefs golds 50000\nprefs jn_bo 1", "send MenuControl OpenStore");
-		Assert.True(On(h, "JiNeng0/JnLock") && !On(h, "JiNeng0/JnInfo") && !On(h, "JiNeng0/JnButton") && !On(h, "JiNeng0/JnStar"));
+		Assert.True(Active(h, "JiNeng0/JnLock") && !Active(h, "JiNeng0/JnInfo") && !Active(h, "JiNeng0/JnButton") && !Active(h, "JiNeng0/JnStar"));
 		h.Do("send MenuControl StoreBack\nprefs exp 4000\nsend MenuControl OpenStore");
-		Assert.True(!On(h, "JiNeng0/JnLock") && On(h, "JiNeng0/JnInfo") && On(h, "JiNeng0/JnButton"));
-		Assert.True(On(h, "JiNeng2/JnLock") && !On(h, "JiNeng2/JnStar"));   // level 10 skill, owned, still locked at 5
+		Assert.True(!Active(h, "JiNeng0/JnLock") && Active(h, "JiNeng0/JnInfo") && Active(h, "JiNeng0/JnButton"));
+		Assert.True(Active(h, "JiNeng2/JnLock") && !Active(h, "JiNeng2/JnStar"));   // level 10 skill, owned, still locked at 5
 		h.Do("send MenuControl StoreBack\nprefs exp 20250\nsend MenuControl OpenStore");
-		Assert.True(On(h, "JiNeng2/JnStar") && !On(h, "JiNeng2/JnButton") && On(h, "JiNeng3/JnButton"));
+		Assert.True(Active(h, "JiNeng2/JnStar") && !Active(h, "JiNeng2/JnButton") && Active(h, "JiNeng3/JnButton"));
 		Assert.Equal("10000", Text(h, "JiNeng3/JnButton/JnPri"));
 	}
 }

@@ -5,6 +5,7 @@ using System.Globalization;
 using System.Linq;
 using System.Text.RegularExpressions;
 using Xunit;
+using static Game;
 
 public class RunTests
 {
@@ -30,9 +31,6 @@ public class RunTests
 		return float.Parse(Regex.Match(s, @"pos=\([^,]+, [^,]+, ([^)]+)\)").Groups[1].Value, CultureInfo.InvariantCulture);
 	}
 
-	static string Text(Host h, string obj) { return h.Do("show " + obj).Split(" text=")[1]; }
-
-	static bool Active(Host h, string obj) { return h.Do("show " + obj).Contains("active=True"); }
 
 	// Runs frames until the output holds `needle`; returns all that was printed.
 	static string Until(Host h, string needle, int maxFrames)

@@ -3,17 +3,10 @@
 using System.Linq;
 using System.Text.RegularExpressions;
 using Xunit;
+using static Game;
 
 public class SmallPartsTests
 {
-	// A normal (not tutorial) run, started as a player does.
-	static Host Run()
-	{
-		Host h = new Host(Game.NewPrefs());
-		h.Do("prefs isFirstRun 1\nframes 61\nsend MenuControl OpenMainMenu\nframes 15\nsend MenuControl StartGame\nframes 60");
-		return h;
-	}
-
 	[Fact]
 	public void FollowKeepsAboveTheFloorAndPassesChangeYOn()
 	{
@@ -28,7 +21,7 @@ public class SmallPartsTests
 	[Fact]
 	public void ScorePanelSlidesLeftAsTheScoreGrows()
 	{
-		Host h = Run();
+		Host h = Game.Run();
 		Assert.Equal("localPosition=(-400, 290, 0)", h.Do("frames 10\nget backT Transform localPosition"));
 		string later = h.Do("frames 150\nshow sL\nget backT Transform localPosition");
 		Assert.Matches(@"sL active=True .* text=\d{3}\n", later);
@@ -38,7 +31,7 @@ public class SmallPartsTests
 	[Fact]
 	public void HurtShakesTheCameraThenPutsItBack()
 	{
-		Host h = Run();
+		Host h = Game.Run();
 		const string rest = "localPosition=(0, 8.645, -12.474)";
 		Assert.Equal(rest, h.Do("get GameCamera Transform localPosition"));
 		Assert.EndsWith("localPosition=(0.3, 8.345, -12.474)", h.Do("send daxia_main Hurt 10\nget GameCamera Transform localPosition"));
@@ -121,7 +114,7 @@ public class SmallPartsTests
 	[Fact]
 	public void SuiRoadBoardsComeInOrderFromAlternateSides()
 	{
-		Host h = Run();
+		Host h = Game.Run();
 		UnityEngine.Random.seed = 3;
 		h.Do("spawn S suiRoad at 0 0 100");
 		Assert.DoesNotContain("_cj1 (-5", h.Do("frames 55"));
@@ -144,7 +137,7 @@ public class SmallPartsTests
 	[Fact]
 	public void IsBuShowsTheBlocksForThreeSeconds()
 	{
-		Host h = Run();
+		Host h = Game.Run();
 		h.Do("spawn P1/Cube\nspawn P1 proad at 0 0 100\nspawn P2/Cube\nspawn P2 tian_proad at 0 0 100\n"
 			+ "spawn P3/Cube\nspawn P3 suiRoad_bagua at 0 0 100\nframes 1");
 		const string blocks = "get P1/Cube Renderer enabled\nget P2/Cube Collider enabled\nget P3/Cube Renderer enabled\nget P3/Cube Collider enabled";
