@@ -356,10 +356,10 @@ public class HeroTests
 	{
 		Host h = Run();
 		h.Do(Tap);
-		Assert.Equal("0.967", Length(h, "manaBar", "frames 31"));
+		Assert.Equal("0.975", Length(h, "manaBar", "frames 60"));   // two ticks in any 60 frames
 		h = Run("jn_huiqi=1 jn_huixue=1 exp=2250 xueLevel=5");
 		h.Do(Tap + "\nsend daxia_main Hurt 40");
-		Assert.Equal("0.978 0.918", Length(h, "manaBar", "frames 31") + " " + Length(h, "bloodBar"));  // +2 of 135, +1 of 400
+		Assert.Equal("0.993 0.92", Length(h, "manaBar", "frames 60") + " " + Length(h, "bloodBar"));  // +2 of 135, +1 of 400, twice
 	}
 
 	// AnimationExtensions: in slow motion the knife's clip still runs 1 s of real time, then "run".

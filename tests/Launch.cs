@@ -13,10 +13,11 @@ public static class Game
 		return path;
 	}
 
-	// A first start on fresh prefs, menu shown.
+	// A first start on fresh prefs, menu shown; the dice fixed, so that every run of a test is the same.
 	public static Host Start(string prefs = null)
 	{
 		Host host = new Host(prefs ?? NewPrefs());
+		UnityEngine.Random.seed = 1;
 		host.Do("frames 61");
 		return host;
 	}
@@ -25,6 +26,7 @@ public static class Game
 	public static Host Run(string setup = "", int frames = 60, bool tutorial = false)
 	{
 		Host host = new Host(NewPrefs());
+		UnityEngine.Random.seed = 1;
 		host.Do((tutorial ? "" : "prefs isFirstRun 1\n") + setup + "\nframes 61\nsend MenuControl OpenMainMenu\nframes 15\nsend MenuControl StartGame\nframes " + frames);
 		return host;
 	}

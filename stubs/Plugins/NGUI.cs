@@ -1,8 +1,8 @@
-// Stand-in for the NGUI plug-in (2.x, as the game's callers use it): UILabel, UISprite, UISlider,
-// NGUITools.SetActive, BetterList<T> and the tweens UITweener / TweenPosition / TweenScale /
-// TweenTransform. Written from the game's callers; widgets hold their values (nothing is drawn).
-// A tween runs on real frame time (NGUI tweens ignore timeScale), after the scripts' Update, while
-// it is enabled; as in NGUI an enabled tween plays by itself, so the scene disables those that wait.
+// Stand-in for the NGUI plug-in, written from the game's callers: UILabel, UISprite, UISlider,
+// NGUITools.SetActive, BetterList<T> and the tweens TweenPosition / TweenScale / TweenTransform.
+// Widgets hold their values (nothing is drawn). A tween runs on real frame time, whatever
+// Time.timeScale, after the scripts' Update, while it is enabled: an enabled tween plays by itself,
+// so the scene disables those that wait for Play.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -10,12 +10,7 @@ using UnityEngine;
 
 public class UILabel : MonoBehaviour
 {
-	string mText = "";
-
-	public string text {
-		get { return mText; }
-		set { if (value != null) mText = value; }
-	}
+	public string text { get; set; } = "";
 }
 
 public class UISprite : MonoBehaviour
@@ -26,11 +21,12 @@ public class UISprite : MonoBehaviour
 
 public class UISlider : MonoBehaviour
 {
-	float mValue = 1f;
+	float fill = 1f;
 
+	// A slider's fill runs from 0 to 1.
 	public float sliderValue {
-		get { return mValue; }
-		set { mValue = value < 0f ? 0f : (value > 1f ? 1f : value); }
+		get { return fill; }
+		set { fill = Math.Max(0f, Math.Min(1f, value)); }
 	}
 }
 
@@ -44,80 +40,59 @@ public static class NGUITools
 
 public class BetterList<T>
 {
-	public T[] buffer;
-	public int size = 0;
+	readonly List<T> items = new List<T>();
+
+	public int size { get { return items.Count; } }
 
 	public T this[int i] {
-		get { return buffer[i]; }
-		set { buffer[i] = value; }
+		get { return items[i]; }
+		set { items[i] = value; }
 	}
 
-	public void Add(T item)
-	{
-		if (buffer == null || size == buffer.Length) {
-			T[] grown = new T[buffer == null ? 32 : Math.Max(buffer.Length << 1, 32)];
-			if (buffer != null && size > 0) Array.Copy(buffer, grown, size);
-			buffer = grown;
-		}
-		buffer[size++] = item;
-	}
+	public void Add(T item) { items.Add(item); }
 
-	public void Clear() { size = 0; }
-
-	public IEnumerator<T> GetEnumerator()
-	{
-		for (int i = 0; i < size; ++i) yield return buffer[i];
-	}
+	public void Clear() { items.Clear(); }
 }
 
+// A tween runs while it is enabled: Play turns it on in a direction, and at the end of its
+// duration it stops and calls callWhenFinished on eventReceiver.
 public abstract class UITweener : MonoBehaviour, Engine.ITicking
 {
 	public float duration = 1f;
 	public GameObject eventReceiver;
 	public string callWhenFinished;
 
-	float mAmountPerDelta = 1f;	// signed: forward > 0, backward < 0
-	float mFactor = 0f;
-
-	// The frame's real time: NGUI tweens ignore Time.timeScale.
-	internal static float RealDelta()
-	{
-		return Time.timeScale > 0f ? Time.deltaTime / Time.timeScale : Engine.FrameTime;
-	}
-
-	float AmountPerDelta { get { return duration > 0f ? 1f / duration : 1000f; } }
+	float factor;
+	bool forward = true;
 
 	public void Play(bool forward)
 	{
-		mAmountPerDelta = forward ? AmountPerDelta : -AmountPerDelta;
+		this.forward = forward;
 		enabled = true;
 	}
 
-	// Back to the start of the current direction (0 forward, 1 backward), applied, not played.
+	// Back to the start of its direction, without playing.
 	public void Reset()
 	{
-		mFactor = mAmountPerDelta < 0f ? 1f : 0f;
-		Sample(mFactor, false);
+		factor = forward ? 0f : 1f;
+		Apply(factor);
 	}
 
 	void Engine.ITicking.Tick()
 	{
 		if (!enabled) return;
-		mAmountPerDelta = mAmountPerDelta < 0f ? -AmountPerDelta : AmountPerDelta;
-		mFactor += mAmountPerDelta * RealDelta();
-		if (mFactor > 1f || mFactor < 0f) {
-			mFactor = mFactor > 1f ? 1f : 0f;
-			Sample(mFactor, true);
-			if (eventReceiver != null && !string.IsNullOrEmpty(callWhenFinished)) eventReceiver.SendMessage(callWhenFinished, this);
-			if ((mFactor == 1f && mAmountPerDelta > 0f) || (mFactor == 0f && mAmountPerDelta < 0f)) enabled = false;
-		} else Sample(mFactor, false);
+		float real = Time.timeScale > 0f ? Time.deltaTime / Time.timeScale : Engine.FrameTime;
+		float step = duration > 0f ? real / duration : 1f;
+		factor = Math.Max(0f, Math.Min(1f, factor + (forward ? step : -step)));
+		Apply(factor);
+		if (factor != (forward ? 1f : 0f)) return;
+		enabled = false;
+		if (eventReceiver != null && !string.IsNullOrEmpty(callWhenFinished)) eventReceiver.SendMessage(callWhenFinished);
 	}
 
-	void Sample(float factor, bool isFinished) { OnUpdate(factor, isFinished); }
+	protected abstract void Apply(float factor);
 
-	protected abstract void OnUpdate(float factor, bool isFinished);
-
-	protected static Vector3 Lerp(Vector3 from, Vector3 to, float factor) { return from * (1f - factor) + to * factor; }
+	protected static Vector3 Lerp(Vector3 a, Vector3 b, float f) { return a + (b - a) * f; }
 }
 
 public class TweenPosition : UITweener
@@ -125,7 +100,7 @@ public class TweenPosition : UITweener
 	public Vector3 from;
 	public Vector3 to;
 
-	protected override void OnUpdate(float factor, bool isFinished) { transform.localPosition = Lerp(from, to, factor); }
+	protected override void Apply(float f) { transform.localPosition = Lerp(from, to, f); }
 }
 
 public class TweenScale : UITweener
@@ -133,43 +108,24 @@ public class TweenScale : UITweener
 	public Vector3 from = new Vector3(1f, 1f, 1f);
 	public Vector3 to = new Vector3(1f, 1f, 1f);
 
-	protected override void OnUpdate(float factor, bool isFinished) { transform.localScale = Lerp(from, to, factor); }
+	protected override void Apply(float f) { transform.localScale = Lerp(from, to, f); }
 }
 
+// Moves and scales between two transforms' places; without from, from where the object first was.
 public class TweenTransform : UITweener
 {
 	public Transform from;
 	public Transform to;
 
-	bool mCached;
-	Vector3 mPos, mScale;
-	Quaternion mRot;
+	bool placed;
+	Vector3 startPosition, startScale;
 
-	// Without `to` nothing moves; without `from` it starts where the object was first sampled.
-	protected override void OnUpdate(float factor, bool isFinished)
+	protected override void Apply(float f)
 	{
 		if (to == null) return;
-		if (!mCached) { mCached = true; mPos = transform.position; mRot = transform.rotation; mScale = transform.localScale; }
-		Vector3 p = from != null ? from.position : mPos;
-		Vector3 s = from != null ? from.localScale : mScale;
-		Quaternion r = from != null ? from.rotation : mRot;
-		transform.position = Lerp(p, to.position, factor);
-		transform.localScale = Lerp(s, to.localScale, factor);
-		transform.rotation = Slerp(r, to.rotation, factor);
-	}
-
-	static Quaternion Slerp(Quaternion a, Quaternion b, float t)
-	{
-		float dot = a.x * b.x + a.y * b.y + a.z * b.z + a.w * b.w;
-		if (dot < 0f) { dot = -dot; b = new Quaternion(-b.x, -b.y, -b.z, -b.w); }
-		float wa = 1f - t, wb = t;
-		if (dot < 0.9995f) {
-			double angle = Math.Acos(dot), sin = Math.Sin(angle);
-			wa = (float)(Math.Sin((1f - t) * angle) / sin);
-			wb = (float)(Math.Sin(t * angle) / sin);
-		}
-		Quaternion q = new Quaternion(a.x * wa + b.x * wb, a.y * wa + b.y * wb, a.z * wa + b.z * wb, a.w * wa + b.w * wb);
-		float len = (float)Math.Sqrt(q.x * q.x + q.y * q.y + q.z * q.z + q.w * q.w);
-		return len > 0f ? new Quaternion(q.x / len, q.y / len, q.z / len, q.w / len) : Quaternion.identity;
+		if (!placed) { placed = true; startPosition = transform.position; startScale = transform.localScale; }
+		transform.position = Lerp(from != null ? from.position : startPosition, to.position, f);
+		transform.localScale = Lerp(from != null ? from.localScale : startScale, to.localScale, f);
+		if (f >= 1f) transform.rotation = to.rotation;
 	}
 }
