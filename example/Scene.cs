@@ -77,6 +77,12 @@ public static class Scene
 		blade.layer = 10;
 		for (int i = 1; i <= 12; i++) O("jian" + i, blade).layer = 10;
 		((GameObject)Resources.Load("daoguang")).tag = "dao";   // the slash a hurt hero drops (daxia.Hurt)
+		// The road pieces a run lays are tagged "road", by which GameEnd clears them.
+		foreach (string p in ("dixia_road1 dixia_road2 dixia_road3 dixia_road4 dixia_road5 dixia_road6 dixia_proad1 dixia_proad4 tianRoad1 tianRoad2 "
+			+ "tianProad2 tianProad3 tianProad4 men qiao1 qiao2 qiao3 boss_road1 boss_road2").Split(' '))
+			((GameObject)Resources.Load(p)).tag = "road";
+		foreach (string p in "sui_road1 sui_road2 sui_road3 sui_road4 sui_road5 sui_proad1 suiroad_bagua suiroad_liekai suiroad_liekai2 binroad1 binroad2 binroad3 binproad1 binproad2 binproad3 binqiao binqiao1 binqiao3".Split(' '))
+			((GameObject)Resources.Load("sui_road/" + p)).tag = "road";
 		Many(hero, "fangxiang target");
 		O("wudi", hero, typeof(Collider));
 		O("Knife", main, typeof(knife));

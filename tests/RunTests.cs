@@ -259,7 +259,8 @@ public class RunTests
 	public void G14_ResultsShowRunSaveRecordsLevelUpUnlockThenAgainOrMenu()
 	{
 		Host h = Run("prefs exp 3900\nprefs highDis 3500\n");
-		h.Do("frames 300\nsend daxia_main AddExp 300\nsend daxia_main AddGolds 40\nsend daxia_main Hurt 1000\nframes 31");
+		Assert.Contains("tianRoad1(Clone) active=True", h.Do("frames 300\nshow tianRoad1(Clone)"));
+		h.Do("send daxia_main AddExp 300\nsend daxia_main AddGolds 40\nsend daxia_main Hurt 1000\nframes 31");
 		int dist = (int)Dist(h);
 		h.Do("frames 91");
 		Assert.True(Active(h, "GameEndM"));
@@ -284,6 +285,7 @@ public class RunTests
 		Assert.Contains("sprite=empty", h.Do("show unlock_4"));
 		Assert.Equal("jn_doublejump_j=1\njn_1000s_j=1\njian2_j=1", h.Do("prefs jn_doublejump_j\nprefs jn_1000s_j\nprefs jian2_j"));
 		Assert.Equal(0f, Z(h, "main"));                           // GameEnd reset the world
+		Assert.Contains("no object tianRoad1(Clone)", h.Do("show tianRoad1(Clone)"));   // and cleared the road
 		h.Do("send main ResetGame\nframes 10");
 		Assert.False(Active(h, "GameEndM"));
 		Assert.True(Active(h, "ZhandouUI"));
