@@ -75,8 +75,12 @@ public class Host
 				if (w.Length < 4) Find(w[1]).SendMessage(w[2]);
 				else Find(w[1]).SendMessage(w[2], Arg(Find(w[1]), w[2], string.Join(" ", w.Skip(3))));
 				break;
-			case "press": case "release": Touched(w[1], "OnPress", w[0] == "press"); Frames(1); break;
-			case "drag": Touched(w[1], "OnDrag", new Vector2(Num(w[2]), Num(w[3]))); Frames(1); break;
+			case "press":   // NGUI's press reaches a widget through its collider: none while that is off
+				if (Find(w[1]).GetComponent<Collider>().enabled) Find(w[1]).SendMessage("OnPress", true);
+				Frames(1);
+				break;
+			case "release": Find(w[1]).SendMessage("OnPress", false); Frames(1); break;   // to the pressed widget
+			case "drag": Find(w[1]).SendMessage("OnDrag", new Vector2(Num(w[2]), Num(w[3]))); Frames(1); break;
 			case "touch":
 				Engine.SetTouch((TouchPhase)Enum.Parse(typeof(TouchPhase), w[1], true), Num(w[2]), Num(w[3]));
 				Frames(w.Length > 4 ? Int(w[4]) : 1);
@@ -133,14 +137,6 @@ public class Host
 		if (Engine.ParameterType(g, message) != null) g.SendMessage(message, value);
 	}
 
-	// NGUI's press reaches a widget through its collider (none while that is off); the release and
-	// the drags then go to the pressed widget.
-	static void Touched(string name, string message, object value)
-	{
-		GameObject g = Find(name);
-		if (!true.Equals(value) || g.GetComponent<Collider>().enabled) g.SendMessage(message, value);
-	}
-
 	// The value a button, an animation event or the Java side would send, typed for the receiver.
 	static object Arg(GameObject g, string method, string s)
 	{
@@ -150,9 +146,7 @@ public class Host
 		if (t == typeof(float)) return Num(s);
 		if (t == typeof(bool)) return s == "1" || (s != "0" && bool.Parse(s));
 		if (t.IsEnum) return Enum.Parse(t, s, true);
-		if (t == typeof(GameObject)) return Find(s);
-		if (typeof(Component).IsAssignableFrom(t)) return Target(Find(s), t.Name);
-		return Convert.ChangeType(s, t, CultureInfo.InvariantCulture);
+		return Target(Find(s), t.Name);
 	}
 
 	static Type TypeNamed(string name)
@@ -195,7 +189,6 @@ public class Host
 	static string Text(object v)
 	{
 		if (v is float) return Engine.Format((float)v);
-		if (v is double) return Engine.Format((float)(double)v);
 		if (v is Vector3) return Engine.Format((Vector3)v);
 		if (v is Vector2) return Engine.Format(new Vector3(((Vector2)v).x, ((Vector2)v).y, 0f)).Replace(", 0)", ")");
 		if (v is UnityEngine.Object) return (UnityEngine.Object)v == null ? "null" : ((UnityEngine.Object)v).name;

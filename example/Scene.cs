@@ -53,7 +53,7 @@ public static class Scene
 	}
 
 	// Sets a field or property, private ones too, as the inspector does.
-	public static void Set(object target, string field, object value)
+	static void Set(object target, string field, object value)
 	{
 		MemberInfo m = Host.Member(target.GetType(), field);
 		if (m is FieldInfo) ((FieldInfo)m).SetValue(target, value);
@@ -79,10 +79,11 @@ public static class Scene
 		((GameObject)Resources.Load("daoguang")).tag = "dao";   // the slash a hurt hero drops (daxia.Hurt)
 		// The road pieces a run lays are tagged "road", by which GameEnd clears them.
 		foreach (string p in ("dixia_road1 dixia_road2 dixia_road3 dixia_road4 dixia_road5 dixia_road6 dixia_proad1 dixia_proad4 tianRoad1 tianRoad2 "
-			+ "tianProad2 tianProad3 tianProad4 men qiao1 qiao2 qiao3 boss_road1 boss_road2").Split(' '))
+			+ "tianProad2 tianProad3 tianProad4 men qiao1 qiao2 qiao3 boss_road1 boss_road2 sui_road/sui_road1 sui_road/sui_road2 sui_road/sui_road3 "
+			+ "sui_road/sui_road4 sui_road/sui_road5 sui_road/sui_proad1 sui_road/suiroad_bagua sui_road/suiroad_liekai sui_road/suiroad_liekai2 "
+			+ "sui_road/binroad1 sui_road/binroad2 sui_road/binroad3 sui_road/binproad1 sui_road/binproad2 sui_road/binproad3 sui_road/binqiao "
+			+ "sui_road/binqiao1 sui_road/binqiao3").Split(' '))
 			((GameObject)Resources.Load(p)).tag = "road";
-		foreach (string p in "sui_road1 sui_road2 sui_road3 sui_road4 sui_road5 sui_proad1 suiroad_bagua suiroad_liekai suiroad_liekai2 binroad1 binroad2 binroad3 binproad1 binproad2 binproad3 binqiao binqiao1 binqiao3".Split(' '))
-			((GameObject)Resources.Load("sui_road/" + p)).tag = "road";
 		Many(hero, "fangxiang target");
 		O("wudi", hero, typeof(Collider));
 		O("Knife", main, typeof(knife));
@@ -91,7 +92,7 @@ public static class Scene
 		cam.tag = "MainCamera";
 		cam.transform.localPosition = new Vector3(0f, 8.64515f, -12.47436f);
 		cam.transform.localEulerAngles = new Vector3(24.5f, 0f, 0f);
-		foreach (Behaviour b in new Behaviour[] { C<BlurEffect>("GameCamera"), C<GrayscaleEffect>("GameCamera"), C<GlowEffect>("GameCamera"), C<CC_RadialBlur>("GameCamera") }) b.enabled = false;
+		foreach (Behaviour b in new Behaviour[] { cam.GetComponent<BlurEffect>(), cam.GetComponent<GrayscaleEffect>(), cam.GetComponent<GlowEffect>(), cam.GetComponent<CC_RadialBlur>() }) b.enabled = false;
 		Many(cams, "JiHun SuiBack BinBack DiBack TianBack");
 		O("Follow", main, typeof(follow));
 
