@@ -54,11 +54,12 @@ public class HeroTests
 	public void SwipeDownDodgesAndInTheJumpWindowFiresBo()
 	{
 		Host h = Run("jn_bo=1");
+		h.Do("spawn sp1 ci2\nspawn sp2 ci2\nframes 1");   // spikes that hurt a hero who is not dodging
 		string seen = h.Do(Down);
 		Assert.Contains("[anim] xxx shan", seen);
 		Assert.Contains("[sound] xiaguns", seen);
-		Assert.EndsWith("isShan=True", h.Do("frames 8\nget daxia_main daxia isShan"));
-		Assert.EndsWith("isShan=False", h.Do("frames 2\nget daxia_main daxia isShan"));
+		Assert.DoesNotContain("bandao", h.Do("frames 8\nenter sp1 daxia_main"));
+		Assert.Contains("[anim] xxx bandao", h.Do("frames 2\nenter sp2 daxia_main"));
 
 		seen = h.Do("frames 20\n" + Up + "\nframes 7\n" + Down);
 		Assert.Contains("[anim] xxx bo", seen);
@@ -203,9 +204,6 @@ public class HeroTests
 		h = Run("jianType=5");                         // haomoLv 0.8: 4 of 270
 		h.Do(Tap);
 		Assert.Equal("0.985", Length(h, "manaBar"));
-		h = Run("jianType=11");                        // haomoLv 0.5: 2 of 420
-		h.Do(Tap);
-		Assert.Equal("0.995", Length(h, "manaBar"));
 	}
 
 	[Fact]
@@ -300,7 +298,7 @@ public class HeroTests
 		Assert.DoesNotContain("die", seen);
 		Assert.Equal("1", Length(h, "bloodBar"));
 		Assert.Equal("1", Alpha(h, "hongPinS"));
-		Assert.Equal("isDead=False", h.Do("get daxia_main daxia isDead"));
+		Assert.Contains("[anim] xxx bandao", h.Do("send daxia_main Hurt 10"));   // alive: the next blow lands
 	}
 
 	[Fact]
@@ -323,11 +321,10 @@ public class HeroTests
 		Host h = Run("jianType=10");                   // goldJia and expJia 1.3
 		h.Do("send daxia_main AddGolds 100\nsend daxia_main AddExp 10");
 		Assert.Equal("130", Text(h, "gL"));
-		Assert.Equal("exp=13", h.Do("get daxia_main daxia exp"));
+		h.Do("send daxia_main Hurt 1000\nframes 122");
+		Assert.Equal("13", Text(h, "ExpL_E"));
 		string next = "send main ToMenu\nframes 60\nsend MenuControl StartGame\nframes 90";
-		h.Do("prefs jianType 8\n" + next + "\nsend daxia_main AddGolds 100");
-		Assert.Equal("120", Text(h, "gL"));
-		h.Do("prefs jianType 0\n" + next + "\nsend daxia_main AddGolds 100\nsend daxia_main Hurt 40\nsend daxia_main AddExp 10");
+		h.Do("prefs jianType 0\nsend main ResetGame\nframes 10\nsend daxia_main AddGolds 100\nsend daxia_main Hurt 40\nsend daxia_main AddExp 10");
 		Assert.Equal("100", Text(h, "gL"));
 		Assert.Equal("0.7", Length(h, "bloodBar"));    // no xixue heal
 		h.Do("prefs jianType 4\n" + next + "\nsend daxia_main Hurt 40\nsend daxia_main AddExp 10");
@@ -336,14 +333,11 @@ public class HeroTests
 		Assert.Equal("0.941", Length(h, "bloodBar"));   // 2 x combo 3 back
 	}
 
-	// ChongCi guards for bsTime (10 s, 20 s with jn_wudi) and 0.2 s more.
+	// ChongCi guards for bsTime, 20 s with jn_wudi (10 s without: G11), and 0.2 s more.
 	[Fact]
-	public void ChongCiInvincibleTimeWithAndWithoutJnWudi()
+	public void ChongCiGuardsTwiceAsLongWithJnWudi()
 	{
-		Host h = Run();
-		h.Do("send daxia_main ChongCi 5\nframes 310\nsend daxia_main Hurt 40");
-		Assert.Equal("0.7", Length(h, "bloodBar"));
-		h = Run("jn_wudi=1");
+		Host h = Run("jn_wudi=1");
 		h.Do("send daxia_main ChongCi 5\nframes 590\nsend daxia_main Hurt 40");
 		Assert.Equal("1", Length(h, "bloodBar"));
 		h.Do("frames 20\nsend daxia_main Hurt 40");

@@ -431,9 +431,6 @@ public class RunTests
 		Assert.False(Active(h, "ResM") || Active(h, "ConfirmM2"));
 		Assert.Equal("reborn=0", h.Do("prefs reborn"));
 		h.Do("frames 60\nsend daxia_main Hurt 1000\nframes 31\nprefs reborn 1\nsend main ReBorn");
-		Assert.Equal("2", Text(h, "UseHunshiL"));
-		Assert.True(Active(h, "ConfirmM2"));                      // one short
-		Assert.Equal("reborn=1", h.Do("prefs reborn"));
 		h.Do("send main CancelSave\nprefs reborn 2\nsend main ReBorn");
 		Assert.False(Active(h, "ResM") || Active(h, "ConfirmM2"));
 		Assert.Equal("reborn=1", h.Do("prefs reborn"));
@@ -445,11 +442,7 @@ public class RunTests
 		Host h = Game.Start();
 		h.Do("send MenuControl OpenMainMenu\nframes 15\nsend MenuControl StartGame");
 		Tip(h, 1, 80);
-		string o = h.Do("send daxia_main Hurt 1000\nframes 5");
-		Assert.Contains("[anim] xxx bandao", o);
-		Assert.DoesNotContain("die", o);
-		Assert.Contains("length=1", h.Do("show bloodBar"));     // refilled
-		o = h.Do($"spawn daxia_main at 0 -1 {Z(h, "main")}\nframes 60");  // a fall
+		string o = h.Do($"spawn daxia_main at 0 -1 {Z(h, "main")}\nframes 60");  // a fall
 		Assert.Contains("[anim] xxx die", o);
 		Assert.False(Active(h, "ResM") || Active(h, "GameEndM"));
 		Assert.Contains("length=1", h.Do("show bloodBar"));

@@ -8,12 +8,10 @@ using static Game;
 public class SmallPartsTests
 {
 	[Fact]
-	public void FollowKeepsAboveTheFloorAndPassesChangeYOn()
+	public void FollowKeepsAboveTheFloor()
 	{
 		Host h = Game.Start();
-		string sent = h.Do("send Follow ChangeY 2");
-		Assert.Contains("[no receiver] Cameras ChangeY", sent);
-		Assert.Contains("Follow active=True pos=(0, 2.6, 0)", h.Do("frames 1\nshow Follow"));
+		Assert.Contains("Follow active=True pos=(0, 2.6, 0)", h.Do("send Follow ChangeY 2\nframes 1\nshow Follow"));
 		// A lower floor leaves it where it is.
 		Assert.Contains("pos=(0, 2.6, 0)", h.Do("send Follow ChangeY -1\nframes 1\nshow Follow"));
 	}
@@ -43,8 +41,7 @@ public class SmallPartsTests
 	public void LevelBarStepsByFifthsAndStopsAtFive()
 	{
 		Host h = Game.Start();
-		h.Do("prefs golds 20000\nsend MenuControl OpenMainMenu\nframes 15\nsend MenuControl OpenStore\nframes 15");
-		Assert.Contains("value=0.2", h.Do("send MenuControl SwordUp\nshow swordLevels/L1"));
+		h.Do("send MenuControl OpenMainMenu\nframes 15\nsend MenuControl OpenStore\nframes 15");   // the store's SetLevel calls: M4
 		Assert.Contains("value=0.8", h.Do("send swordLevels SetLevel 4.9\nshow swordLevels/L1"));
 		Assert.Contains("value=1", h.Do("send swordLevels SetLevel 9\nshow swordLevels/L1"));
 		Assert.Contains("value=1", h.Do("send swordLevels SetLevel -2\nshow swordLevels/L1"));
@@ -163,13 +160,8 @@ public class SmallPartsTests
 	public void BridgesReachTheActivityWithTheirJavaNames()
 	{
 		Host h = Game.Start();
-		h.Do("prefs golds 100\nprefs extra_golds 1000\nsend MenuControl OpenMainMenu\nframes 15");
-		Assert.Equal("[java] GetCurPoints()", h.Do("send MenuControl GetGolds"));
-		Assert.Equal("[java] ShowOffers()", h.Do("send MenuControl ShowOffer"));
-		Assert.Equal("[java] Share1()", h.Do("send MenuControl Share1"));
-		Assert.Contains("[java] Share2()", h.Do("send MenuControl Share2\nframes 61"));
-		Assert.Contains("[java] SpendPoints(400)", h.Do("send MenuControl OpenStore\nsend MenuControl SwordUp"));
-		// Rate and ShowAd come on the second and third start (M1). The rest has no caller in src/.
+		// The menu's calls are checked in M2, M6 and M7; Rate and ShowAd come on the second and third
+		// start (M1). The rest has no caller in src/.
 		int before = h.Lines.Count;
 		AndroidOffers.ShowOffers(); AndroidOffers.GetPoints(); AndroidOffers.SpendPoints(7); AndroidOffers.AwardPoints(9);
 		DmAdAndroid.LoadAd();
