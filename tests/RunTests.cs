@@ -32,6 +32,8 @@ public class RunTests
 	}
 
 
+	static float X(Host h) { return float.Parse(Regex.Match(h.Do("show daxia_main"), @"pos=\(([^,]+),").Groups[1].Value, CultureInfo.InvariantCulture); }
+
 	// Runs frames until the output holds `needle`; returns all that was printed.
 	static string Until(Host h, string needle, int maxFrames)
 	{
@@ -62,7 +64,7 @@ public class RunTests
 	{
 		if (!seen.Contains("[spawn] men")) seen = Until(h, "[spawn] men", 4000);
 		float gate = Spawns(seen).Last(s => s.name == "men").z;
-		string o = h.Do("spawn men(Clone) men");
+		string o = h.Do("spawn men(Clone) men\nspawn men(Clone)/t menT");
 		while (Z(h, "main") < gate) o += h.Do("frames 5");
 		return o + h.Do("enter men(Clone) daxia_main");
 	}
@@ -121,6 +123,12 @@ public class RunTests
 		o = EnterGate(h, o);
 		Assert.Contains("[sound] switch_cjs", o);
 		Assert.Contains("[sound] bgm1", o);
+		// In the gate (menT) the tilt steers not; leaving it within 0.2 s of entering goes unheard.
+		float x = X(h);
+		h.Do("enter men(Clone)/t daxia_main\ntilt 1\nframes 3\nexit men(Clone)/t daxia_main\nframes 3");
+		Assert.Equal(x, X(h));
+		h.Do("frames 2\nexit men(Clone)/t daxia_main\nframes 3\ntilt 0");
+		Assert.True(X(h) > x);
 		Assert.Contains("enabled=True", h.Do("get GameCamera GlowEffect enabled"));
 		Assert.Contains("enabled=False", h.Do("get TianBack Renderer enabled"));
 		Assert.Contains("enabled=True", h.Do("get SuiBack Renderer enabled\nget BinBack Renderer enabled\nget DiBack Renderer enabled"));
@@ -171,6 +179,9 @@ public class RunTests
 		Assert.Contains("guai1", near);
 		Assert.Contains("zhuangai", near);
 		Assert.Empty(near.Intersect(hard.Concat(items)));         // under 1000 m; items wait 100 s
+		var drop = Spawns(h.Do("frames 1500")).Where(s => items.Contains(s.name)).ToList();
+		Assert.Single(drop);                                      // then one, and none for 50 s
+		Assert.Equal(6f, drop[0].z % 16);                         // 6 m into a road piece
 		h = Run("prefs jn_3000s 1\n");
 		var far = Spawns(h.Do("frames 1800"));
 		Assert.Contains(far, s => s.name == "dici" || s.name == "cizhu2");
@@ -180,6 +191,8 @@ public class RunTests
 		Assert.NotEmpty(dg);
 		for (int i = 1; i < zg.Count; i++) Assert.True(zg[i] - zg[i - 1] >= 24 * 12 - 16);
 		for (int i = 1; i < dg.Count; i++) Assert.True(dg[i] - dg[i - 1] >= 36 * 12 - 16);
+		far = Spawns(h.Do("frames 1500"));                        // the boss scene (5th) drops items at a piece's start
+		Assert.Contains(far, s => items.Contains(s.name) && s.z > far.Last(m => m.name == "men").z && s.z % 16 == 0);
 	}
 
 	[Fact]
@@ -318,8 +331,8 @@ public class RunTests
 		h.Do("send MenuControl OpenMainMenu\nframes 15\nsend MenuControl StartGame");
 		Tip(h, 1, 80);
 		Assert.True(Active(h, "ZhandouUI"));
-		Assert.Contains("[spawn] goldG1", h.Do("frames 45"));      // AddTip1: gold to take
-		h.Do("send main FinishTip1");
+		var gold = Spawns(h.Do("frames 45")).First(s => s.name == "goldG1");   // AddTip1: gold to take
+		h.Do($"spawn g/gold_m\nspawn g golds adg=5 at 0 1.6 {gold.z}\nframes 1\nenter g daxia_main");   // a coin of it: FinishTip1
 		Tip(h, 2);
 		Assert.Matches(@"\[spawn\] (zhuangai|cilun3) ", h.Do("frames 45"));   // AddTip2: things to jump
 		h.Do("touch began 480 320\ntouch moved 480 400\nframes 20");   // the hero jumps: FinishTip2
@@ -328,7 +341,8 @@ public class RunTests
 		h.Do("touch began 480 320\ntouch moved 480 200");   // the hero dodges: FinishTip3
 		Tip(h, 4);
 		Assert.Contains("guai1 (", h.Do("frames 45"));       // AddTip4: monsters to kill
-		h.Do("send main FinishTip4");
+		float z = Z(h, "main") + 20;
+		h.Do($"spawn a/gw4/gw4_m\nspawn a/s guai1s\nspawn a/t guai1t\nspawn a guai1 at 0 0.5 {z}\nframes 2\nenter a/s blade\nframes 12");   // a kill: FinishTip4
 		Tip(h, 5);
 		Assert.True(Active(h, "tipL6"));                          // 5 leads to 6, still paused
 		Tip(h, 6, 0);
@@ -336,13 +350,16 @@ public class RunTests
 		Assert.Contains("[spawn] zhongguai", Until(h, "[spawn] zhongguai", 200));
 		Assert.Equal(0f, Dist(h));
 		Assert.Equal("isFirstRun=0", h.Do("prefs isFirstRun"));
-		h.Do("send main FinishTip5");
+		z = Z(h, "main") + 20;
+		h.Do($"spawn zg/zg/gw7_m\nspawn zg/blood UISlider\nspawn zg/s\nspawn zg/taphuan\nspawn zg zhongguai at 0 0.5 {z}\nframes 5\npress zg\n"
+			+ "spawn zg/xiaoshangkou(Clone)/sks/sk/shanghen\nspawn zg/xiaoshangkou(Clone) xiaoshangkou\nframes 25" + string.Concat(Enumerable.Repeat("\npress xiaoshangkou(Clone)\ndrag xiaoshangkou(Clone) 200 0\nrelease xiaoshangkou(Clone)", 3)));
+		h.Do("frames 20");                                        // the zhongguai dies: FinishTip5
 		Assert.Equal("isFirstRun=1", h.Do("prefs isFirstRun"));
 		Assert.True(Active(h, "tipL7"));
 		EnterGate(h);
 		Assert.False(Active(h, "tipL7"));
 		h.Do("frames 30");
-		Assert.InRange(Dist(h), 11f, 13f);
+		Assert.InRange(Dist(h), 13f, 15f);                        // 14 m/s since the zhongguai's slow motion
 	}
 
 	[Fact]
