@@ -1,5 +1,5 @@
 /*
- * Hazard that sends Burn to any layer-8 object entering its trigger. It destroys itself once
+ * Hazard that sends Cai to any layer-8 object entering its trigger. It destroys itself once
  * off-screen, or when its z is more than 8 behind or 60 ahead of main.
  */
 using UnityEngine;
@@ -27,7 +27,7 @@ public class Cai : MonoBehaviour {
 	{
 		if(collision.gameObject.layer == 8)
 		{
-			collision.gameObject.SendMessage("Burn");
+			collision.gameObject.SendMessage("Cai");
 
 		}
 	}
