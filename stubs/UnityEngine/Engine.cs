@@ -69,8 +69,6 @@ namespace UnityEngine
 
 		public static string Format(Vector3 v) { return "(" + Format(v.x) + ", " + Format(v.y) + ", " + Format(v.z) + ")"; }
 
-		public static IEnumerable<GameObject> Objects { get { return objects.Where(g => g); } }
-
 		// The scene's start: every component made while Loading wakes, in the order it was made.
 		public static void Start()
 		{
