@@ -33,17 +33,17 @@ public class golds : MonoBehaviour {
 			
 			if(_sc.isYinxiaoOn)
 			{
-				// With the default adg of 10, eatybs plays; an adg of 5 or less plays eatgolds and
-				// finishes tip 1 while isTip1 is set.
+				// With the default adg of 10, eatybs plays; an adg of 5 or less plays eatgolds.
 				if(adg>5)
 				GameObject.Find("eatybs").GetComponent<AudioSource>().Play();
 				else
 				{
 					GameObject.Find("eatgolds").GetComponent<AudioSource>().Play();
-					if(_sc.isTip1)
-						_sc.FinishTip1();
 				}
 			}
+			// An adg of 5 or less finishes tip 1 while isTip1 is set, with sound effects on or off.
+			if(adg<=5 && _sc.isTip1)
+				_sc.FinishTip1();
 			
 			Destroy(this.gameObject);
 		}

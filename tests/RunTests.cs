@@ -362,6 +362,19 @@ public class RunTests
 		Assert.InRange(Dist(h), 13f, 15f);                        // 14 m/s since the zhongguai's slow motion
 	}
 
+	[Fact] // G15, issue 11
+	public void TutorialCoinFinishesTip1WithSoundEffectsOff()
+	{
+		Host h = Game.Start();
+		h.Do("send MenuControl OpenMainMenu\nsend MenuControl SwitchYinxiao\nframes 15\nsend MenuControl StartGame");
+		Assert.Equal("isYinxiaoOn=False", h.Do("get main SceneControl isYinxiaoOn"));
+		Tip(h, 1, 80);
+		var gold = Spawns(h.Do("frames 45")).First(s => s.name == "goldG1");
+		h.Do($"spawn g/gold_m\nspawn g golds adg=5 at 0 1.6 {gold.z}\nframes 1\nenter g daxia_main");
+		Assert.Equal("isTip1=False", h.Do("get main SceneControl isTip1"));
+		Tip(h, 2);
+	}
+
 	[Fact]
 	public void JnSkillsStartTheRunFurther()
 	{
