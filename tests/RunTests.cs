@@ -324,15 +324,21 @@ public class RunTests
 		Assert.False(Active(h, "tipL" + n));
 	}
 
+	// Tip 1 of the tutorial, dismissed; then a coin of the gold it lays is taken (FinishTip1).
+	static void TakeTutorialCoin(Host h)
+	{
+		Tip(h, 1, 80);
+		Assert.True(Active(h, "ZhandouUI"));
+		var gold = Spawns(h.Do("frames 45")).First(s => s.name == "goldG1");   // AddTip1: gold to take
+		h.Do($"spawn g/gold_m\nspawn g golds adg=5 at 0 1.6 {gold.z}\nframes 1\nenter g daxia_main");
+	}
+
 	[Fact]
 	public void G15_TutorialTipsPauseUntilTipButtonAndTheGateEndsIt()
 	{
 		Host h = Game.Start();
 		h.Do("send MenuControl OpenMainMenu\nframes 15\nsend MenuControl StartGame");
-		Tip(h, 1, 80);
-		Assert.True(Active(h, "ZhandouUI"));
-		var gold = Spawns(h.Do("frames 45")).First(s => s.name == "goldG1");   // AddTip1: gold to take
-		h.Do($"spawn g/gold_m\nspawn g golds adg=5 at 0 1.6 {gold.z}\nframes 1\nenter g daxia_main");   // a coin of it: FinishTip1
+		TakeTutorialCoin(h);
 		Tip(h, 2);
 		Assert.Matches(@"\[spawn\] (zhuangai|cilun3) ", h.Do("frames 45"));   // AddTip2: things to jump
 		h.Do("touch began 480 320\ntouch moved 480 400\nframes 20");   // the hero jumps: FinishTip2
@@ -368,9 +374,7 @@ public class RunTests
 		Host h = Game.Start();
 		h.Do("send MenuControl OpenMainMenu\nsend MenuControl SwitchYinxiao\nframes 15\nsend MenuControl StartGame");
 		Assert.Equal("isYinxiaoOn=False", h.Do("get main SceneControl isYinxiaoOn"));
-		Tip(h, 1, 80);
-		var gold = Spawns(h.Do("frames 45")).First(s => s.name == "goldG1");
-		h.Do($"spawn g/gold_m\nspawn g golds adg=5 at 0 1.6 {gold.z}\nframes 1\nenter g daxia_main");
+		TakeTutorialCoin(h);
 		Assert.Equal("isTip1=False", h.Do("get main SceneControl isTip1"));
 		Tip(h, 2);
 	}
