@@ -1159,6 +1159,7 @@ public class MenuControl : MonoBehaviour
 				PlayerPrefs.SetInt("golds",0);
 		        PlayerPrefs.SetInt("extra_golds",totalScore_extra_golds+totalScore_golds-num);
 				int tobespent=PlayerPrefs.GetInt("waitForSpend");
+				PlayerPrefs.SetInt("waitForSpend",tobespent+num-totalScore_golds);
 				WanpuAndroid.SpendPoints(tobespent+num-totalScore_golds);
 				
 				UpdateGolds();

@@ -919,22 +919,22 @@ public class SceneControl : MonoBehaviour
 				
 			}
 			
-			if(RunDistance>250f && RunDistance <250.5f){
+			if(RunDistance>250f && RunDistance <=250f+speed*Time.deltaTime){
 				if(!isHint){
 					ShowDisHint(250f);
 					isHint=true;
 				}
-			}else if(RunDistance>500f && RunDistance <500.5f){
+			}else if(RunDistance>500f && RunDistance <=500f+speed*Time.deltaTime){
 				if(!isHint){
 					ShowDisHint(500f);
 					isHint=true;
 				}
-			}else if(RunDistance>1500f && RunDistance <1500.5f){
+			}else if(RunDistance>1500f && RunDistance <=1500f+speed*Time.deltaTime){
 				if(!isHint){
 					ShowDisHint(1500f);
 					isHint=true;
 				}
-			}else if(RunDistance>2500f && RunDistance <2500.5f){
+			}else if(RunDistance>2500f && RunDistance <=2500f+speed*Time.deltaTime){
 				if(!isHint){
 					ShowDisHint(2500f);
 					isHint=true;
@@ -1119,7 +1119,7 @@ public class SceneControl : MonoBehaviour
 							}
 							isPo = true;
 						} else {
-							int drr = Random.Range (0, 5);
+							int drr = Random.Range (0, 6);
 						
 							switch (drr) {
 							case 0:
@@ -1495,7 +1495,7 @@ public class SceneControl : MonoBehaviour
 				_ge.enabled = false;
 			}
 		
-			t--;
+			t -= useHsCount;
 		
 			PlayerPrefs.SetInt ("reborn", t);
 		

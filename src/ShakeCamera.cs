@@ -28,8 +28,8 @@ public static class ShakeCamera
 	        sy *= -1f;
 	        sz *= -1f;
 		    // Each step shrinks the offset by a tenth of the starting range, so a range of (1,1,0)
-		    // reaches zero after ten steps.
-		    range -= new Vector3(rx/10f, ry/10f, rz/10f);
+		    // reaches zero after ten steps and stays there.
+		    range = Vector3.MoveTowards(range, Vector3.zero, new Vector3(rx, ry, rz).magnitude/10f);
 		    yield return new WaitForSeconds(0.02f);
 		}
 		yield return null;

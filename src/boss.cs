@@ -279,21 +279,21 @@ public class boss : MonoBehaviour {
         }
     }
 	void BlowUp(float bt){//爆炸伤害
-		int haha = jian;
+		int j = jian, haha;
 		if(jianT == 6){
-			haha =(int)(jian*1.2f);
+			j =(int)(jian*1.2f);
 		}
 		else if(jianT == 7){
-			haha = jian +(int)((1 - _dx.blood/_dx.bloodLimit)*150f);
+			j = jian +(int)((1 - _dx.blood/_dx.bloodLimit)*150f);
 		}
 		if(bt == 2){
-			haha = jian*3;
+			haha = j*3;
 		}
 		else if(bt == 1){
-			haha = jian*2;
+			haha = j*2;
 		}
 		else{
-			haha = jian;
+			haha = j;
 		}
 		
         if(!isDead){
@@ -302,7 +302,7 @@ public class boss : MonoBehaviour {
 			}
             bossMM.renderer.material.color = new Color(1f, 1f, 1f,1f);
             iTween.ColorFrom(bossMM, new Color(0.863f, 0.508f, 0.508f, 1f), 0.3f);
-            if(bloodN < haha){
+            if(bloodN <= haha){
                 bossM.animation.Play("die");
             }else{
                 if(bossM.animation.IsPlaying("run")){
@@ -408,11 +408,12 @@ public class boss : MonoBehaviour {
                                                                      transform.position.y + 1.2f, transform.position.z - 0.5f),Quaternion.identity);
                 Instantiate(Resources.Load("dflare"),new Vector3(transform.position.x,
                                                                      transform.position.y + 1.2f, transform.position.z - 0.5f),Quaternion.identity);
+                cutD = 0;
                 break;
             }
             bossMM.renderer.material.color = new Color(1f, 1f, 1f,1f);
             iTween.ColorFrom(bossMM, new Color(0.863f, 0.508f, 0.508f, 1f), 0.3f);
-            if(bloodN < jt){
+            if(bloodN <= jt){
                 bossM.animation.Play("die");
             }else{
                 if(bossM.animation.IsPlaying("run")){

@@ -77,7 +77,7 @@ public class bossShangkou : MonoBehaviour{
     }
     void OnDrag(Vector2 delta){
         moveDis += delta.magnitude;
-        if(moveDis > dragDis||!isMoved){
+        if(moveDis > dragDis&&!isMoved){
             if(Input.touchCount > 0){
                 EndP = Input.GetTouch(0).position;
             }
@@ -96,7 +96,7 @@ public class bossShangkou : MonoBehaviour{
             }
 			Debug.Log("shangkou_angle=" + ge);
 			Debug.Log("shangkou_ssangle=" + sangle);
-            if(Mathf.Abs(ge - sangle) < 45f){
+            if(Mathf.Abs(ge - sangle) < 45f||Mathf.Abs(ge - sangle) > 135f){
                 if(!isSend&&!isStop){
                     CutCount++;
                     st = curSt;

@@ -308,7 +308,7 @@ public class daguai : MonoBehaviour
 	
 	void Cut()
 	{
-		if(!isShow)
+		if(!isShow&&_sc.isYinxiaoOn)
 		{
 			GameObject.Find("jias").GetComponent<AudioSource>().Play();
 		}
@@ -336,6 +336,7 @@ public class daguai : MonoBehaviour
 					Instantiate(Resources.Load("jianqi2"),jianqiP2,jianqiD2);
 					Instantiate(Resources.Load("blooding"),new Vector3(transform.position.x,transform.position.y+1.2f,transform.position.z-0.5f),Quaternion.identity);
 					Instantiate(Resources.Load("dflare"),new Vector3(transform.position.x,transform.position.y+1.2f,transform.position.z-0.5f),Quaternion.identity);
+					cutD=0;
 				break;
 			}
 			
@@ -445,7 +446,7 @@ public class daguai : MonoBehaviour
 			Instantiate(Resources.Load("pojia"),new Vector3(transform.position.x,transform.position.y+1.5f,transform.position.z),q);
 		}
 		
-		if(bloodN<jt)
+		if(bloodN<=jt)
 		{
 			gw3.animation.Play("die");
 		}

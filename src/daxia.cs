@@ -498,7 +498,8 @@ public class daxia : MonoBehaviour {
 					Destroy(wudiFire);
 					GameObject p3=(GameObject)Instantiate(Resources.Load("fullmanaEnd"),new Vector3(transform.position.x,transform.position.y+1,transform.position.z),Quaternion.identity);
 					p3.transform.parent=xxx.transform;
-					GameObject.Find("effectEnds").GetComponent<AudioSource>().Play();
+					if(_sc.isYinxiaoOn)
+						GameObject.Find("effectEnds").GetComponent<AudioSource>().Play();
 					isFullMana=false;
 				}
 			}
@@ -511,7 +512,8 @@ public class daxia : MonoBehaviour {
 					
 					GameObject p2=(GameObject)Instantiate(Resources.Load("wudiEnd"),new Vector3(transform.position.x,transform.position.y+1,transform.position.z),Quaternion.identity);
 					p2.transform.parent=xxx.transform;
-					GameObject.Find("effectEnds").GetComponent<AudioSource>().Play();
+					if(_sc.isYinxiaoOn)
+						GameObject.Find("effectEnds").GetComponent<AudioSource>().Play();
 				}else if(ChongCi_time<2 && ChongCi_time>1){
 					StopChongCi();
 					ChongCi_time=0;
@@ -991,7 +993,7 @@ public class daxia : MonoBehaviour {
 		}
 		xxx.GetComponent<Animation>().Play("bo");
 		isWudi=true;
-		wudiTime=0.15f;
+		wudiTime=Mathf.Max(wudiTime,0.15f);
 		isBoB=true;
 		
 		
@@ -1005,7 +1007,7 @@ public class daxia : MonoBehaviour {
 		}
 		xxx.GetComponent<Animation>().Play("cai");
 		isWudi=true;
-		wudiTime=0.5f;
+		wudiTime=Mathf.Max(wudiTime,0.5f);
 		isCaiB=true;
 
 	}
@@ -1130,7 +1132,7 @@ public class daxia : MonoBehaviour {
 	}
 	
 	private void AddMana(float n){
-		int n2=(int)n;
+		float n2=n;
 		mana+=n2;
 		if(mana>manaLimit){
 			mana=manaLimit;
@@ -1151,7 +1153,7 @@ public class daxia : MonoBehaviour {
 	}
 	
 	private void AddBlood(float n){
-		int n2=(int)n;
+		float n2=n;
 		blood+=n2;
 		if(blood>bloodLimit){
 			blood=bloodLimit;

@@ -128,7 +128,8 @@ public class feixingguai : MonoBehaviour {
 	void Cut()
 	{
 
-		hitta.Play();
+		if(_sc.isYinxiaoOn)
+			hitta.Play();
 		Vector3 jianqiP=new Vector3(transform.position.x-0.8f,transform.position.y+1.2f,transform.position.z+0);
 		Quaternion jianqiD=Quaternion.identity;
 		jianqiD.eulerAngles=new Vector3(0,0,225);

@@ -61,14 +61,14 @@ public class guai2 : MonoBehaviour {
 		}
 		if (!_sc.isGameSus&&dis<60&&showcd<0){
 		shootCD-=5*Time.deltaTime;
-		if (shootCD<0&&!isAttack){
+		if (shootCD<0&&!isAttack&&!isDead){
 			animation.Play("attack");
 			isAttack=true;
 			aTime=1;
 			shootCD=10;
 		}
 
-				if (isAttack){
+				if (isAttack&&!isDead){
 					aTime-=5*Time.deltaTime;
 					if (aTime<0){
 						Shoot ();

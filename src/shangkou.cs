@@ -101,7 +101,7 @@ public class shangkou : MonoBehaviour {
 			}
 				
 			float dis=Mathf.Abs(angle-sangle);
-			if (dis<45){
+			if (dis<45||dis>135){
 				//出现斜线,结束并攻击			
 				if (!isSend&&!isStop){
 					st=curSt;

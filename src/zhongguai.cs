@@ -219,6 +219,7 @@ PoJia();
 					Instantiate(Resources.Load("jianqi2"),jianqiP2,jianqiD2);
 				Instantiate(Resources.Load("blooding"),new Vector3(transform.position.x,transform.position.y+1.2f,transform.position.z-0.5f),Quaternion.identity);
 				Instantiate(Resources.Load("dflare"),new Vector3(transform.position.x,transform.position.y+1.2f,transform.position.z-0.5f),Quaternion.identity);
+				cutD=0;
 					break;
 			}
 				bloodN-=jt;
@@ -279,7 +280,7 @@ qua.eulerAngles=new Vector3(90,0,0);
 				j=jian+(int)((1-_dx.blood/_dx.bloodLimit)*150);
 			}
 
-			if (bloodN<j){
+			if (bloodN<=j){
 				gw3.animation.Play("die");
 			}else{
 				gw3.animation.Play("hurt");

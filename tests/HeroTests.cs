@@ -348,12 +348,12 @@ public class HeroTests
 	[Fact]
 	public void RegenerationEachSecondGrowsWithTheSkills()
 	{
-		Host h = Run();
-		h.Do(Tap);
-		Assert.Equal("0.975", Length(h, "manaBar", "frames 60"));   // two ticks in any 60 frames
-		h = Run("jn_huiqi=1 jn_huixue=1 exp=2250 xueLevel=5");
+		Host h = Run("jn_huixue=1");
 		h.Do(Tap + "\nsend daxia_main Hurt 40");
-		Assert.Equal("0.993 0.92", Length(h, "manaBar", "frames 60") + " " + Length(h, "bloodBar"));  // +2 of 135, +1 of 400, twice
+		Assert.Equal("0.978 0.705", Length(h, "manaBar", "frames 60") + " " + Length(h, "bloodBar"));   // two ticks in any 60 frames: +1.2 and +0.3 of 120, twice
+		h = Run("jn_huiqi=1 jn_huixue=1 exp=2250 xueLevel=5");
+		h.Do(Tap + "\n" + Tap + "\nsend daxia_main Hurt 40");
+		Assert.Equal("0.986 0.92", Length(h, "manaBar", "frames 60") + " " + Length(h, "bloodBar"));  // +2.7 of 135 thrice since the taps, +1 of 400 twice since the hurt
 	}
 
 	// AnimationExtensions: in slow motion the knife's clip still runs 1 s of real time, then "run".

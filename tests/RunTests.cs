@@ -465,9 +465,9 @@ public class RunTests
 		Assert.False(Active(h, "ResM") || Active(h, "ConfirmM2"));
 		Assert.Equal("reborn=0", h.Do("prefs reborn"));
 		h.Do("frames 60\nsend daxia_main Hurt 1000\nframes 31\nprefs reborn 1\nsend main ReBorn");
-		h.Do("send main CancelSave\nprefs reborn 2\nsend main ReBorn");
+		h.Do("send main CancelSave\nprefs reborn 2\nsend main ReBorn");   // 2 stones, 2 asked: back
 		Assert.False(Active(h, "ResM") || Active(h, "ConfirmM2"));
-		Assert.Equal("reborn=1", h.Do("prefs reborn"));
+		Assert.Equal("reborn=0", h.Do("prefs reborn"));
 	}
 
 	[Fact]

@@ -35,6 +35,10 @@ public class SmallPartsTests
 		Assert.EndsWith("localPosition=(0.3, 8.345, -12.474)", h.Do("send daxia_main Hurt 10\nget GameCamera Transform localPosition"));
 		Assert.Equal("localPosition=(-0.27, 8.915, -12.474)", h.Do("frames 1\nget GameCamera Transform localPosition"));
 		Assert.Equal(rest, h.Do("frames 8\nget GameCamera Transform localPosition"));
+		// A longer shake fades out in ten steps and stays still until its time is up.
+		UnityEngine.GameObject cam = UnityEngine.GameObject.Find("GameCamera");
+		UnityEngine.GameObject.Find("daxia_main").GetComponent<daxia>().StartCoroutine(ShakeCamera.ShakePo(cam, new UnityEngine.Vector3(0.3f, 0, 0), 1f));
+		Assert.EndsWith(rest, h.Do("frames 15\nget GameCamera Transform localPosition"));
 	}
 
 	[Fact]
