@@ -1422,7 +1422,7 @@ public class SceneControl : MonoBehaviour
 		int t = _mc.GetLv (PlayerPrefs.GetInt ("exp"));
 		GameObject.Find ("LvL").GetComponent<UILabel> ().text = "Lv" + t;
 	
-		xxx_att = (float)_mc.GetAtt1 (t) + (float)_mc.GetAtt2 ();
+		xxx_att = _mc.GetAtt1 (t) + _mc.GetAtt2 ();
 	}
 
 	private void ResumeGame ()
@@ -1653,7 +1653,7 @@ public class SceneControl : MonoBehaviour
 		int t = _mc.GetLv (PlayerPrefs.GetInt ("exp"));
 		GameObject.Find ("LvL").GetComponent<UILabel> ().text = "Lv" + t;
 	
-		xxx_att = (float)_mc.GetAtt1 (t) + (float)_mc.GetAtt2 ();
+		xxx_att = _mc.GetAtt1 (t) + _mc.GetAtt2 ();
 	
 		if (_ge.enabled) {
 			_ge.enabled = false;

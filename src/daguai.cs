@@ -139,7 +139,7 @@ public class daguai : MonoBehaviour
 	void SetBlood(int n)
 	{
 		if(n<0)n=0;
-		bloodS.sliderValue=(float)n/bloodLimit;
+		bloodS.sliderValue=n/bloodLimit;
 	}
 	#endregion
 	
@@ -424,7 +424,7 @@ public class daguai : MonoBehaviour
 			if(UnityEngine.Random.Range(0,9)>5)
 			{
 				xxx.SendMessage("Baoji",_sc.xxx_att*1.2f);
-				jt=(int)((float)jian*1.2f);
+				jt=(int)(jian*1.2f);
 			}
 		}
 		else if(jianT==11)
@@ -432,7 +432,7 @@ public class daguai : MonoBehaviour
 			if(UnityEngine.Random.Range(0,9)>5)
 			{
 				xxx.SendMessage("Baoji",_sc.xxx_att*1.5f);
-				jt=(int)((float)jian*1.5f);
+				jt=(int)(jian*1.5f);
 			}
 		} else if(jianT==7)
 		{

@@ -1097,7 +1097,7 @@ public class daxia : MonoBehaviour {
 					shanTime=0.5f;
 					isWudi=true;
 					wudiTime=0.4f;
-					bloodBar.SetLength((float)blood/bloodLimit);
+					bloodBar.SetLength(blood/bloodLimit);
 					if(_sc.isYinxiaoOn){
 						audio.Play();	
 					}
@@ -1111,7 +1111,7 @@ public class daxia : MonoBehaviour {
 	
 	private void UseMana(float n){
 		mana-=(int)n;
-		manaBar.SetLength((float)mana/manaLimit);	
+		manaBar.SetLength(mana/manaLimit);	
 	}
 	
 	private void Die(){
@@ -1132,12 +1132,11 @@ public class daxia : MonoBehaviour {
 	}
 	
 	private void AddMana(float n){
-		float n2=n;
-		mana+=n2;
+		mana+=n;
 		if(mana>manaLimit){
 			mana=manaLimit;
 		}
-		manaBar.SetLength((float)mana/manaLimit);	
+		manaBar.SetLength(mana/manaLimit);	
 	}
 	
 	private void EatMana(float n){
@@ -1153,12 +1152,11 @@ public class daxia : MonoBehaviour {
 	}
 	
 	private void AddBlood(float n){
-		float n2=n;
-		blood+=n2;
+		blood+=n;
 		if(blood>bloodLimit){
 			blood=bloodLimit;
 		}
-		bloodBar.SetLength((float)blood/bloodLimit);	
+		bloodBar.SetLength(blood/bloodLimit);	
 	}
 	
 	private void EatBlood(float n){
@@ -1413,7 +1411,7 @@ public class daxia : MonoBehaviour {
 			if(blood>bloodLimit){
 				blood=bloodLimit;
 			}
-			bloodBar.SetLength((float)blood/bloodLimit);
+			bloodBar.SetLength(blood/bloodLimit);
 		}
 		if(_sc.isTip4){
 			_sc.FinishTip4();
@@ -1447,7 +1445,7 @@ public class daxia : MonoBehaviour {
 				if(blood>bloodLimit){
 					blood=bloodLimit;
 				}
-				bloodBar.SetLength((float)blood/bloodLimit);
+				bloodBar.SetLength(blood/bloodLimit);
 			}
 		}
 	}

@@ -95,7 +95,7 @@ gw3.animation["die"].speed=4;
 		if (n<0){
 			n=0;
 		}
-		bloodS.sliderValue=(float)n/(float)bloodLimit;
+		bloodS.sliderValue=n/bloodLimit;
 	}
 	void OnPress(bool isPress){
 		if (isPress){
