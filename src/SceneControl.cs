@@ -1184,7 +1184,7 @@ public class SceneControl : MonoBehaviour
 									Instantiate (suiRoad2Ob, new Vector3 (cur_x+1.5f, cur_y, colNum * roadLength), Quaternion.identity);
 									cur_x+=1.5f;
 									changexCD=5f;
-									daxiaM.SendMessage("ChangeXY",(colNum * roadLength-16f));
+									daxiaM.SendMessage("ChangeXY",(colNum * roadLength-roadLength));
 								}else{
 									Instantiate (suiRoad1Ob, new Vector3 (cur_x, cur_y, colNum * roadLength), Quaternion.identity);
 								}
@@ -1194,7 +1194,7 @@ public class SceneControl : MonoBehaviour
 									Instantiate (suiRoad1Ob, new Vector3 (cur_x-1.5f, cur_y, colNum * roadLength), Quaternion.identity);
 									cur_x-=1.5f;
 									changexCD=5f;
-									daxiaM.SendMessage("ChangeXY",(colNum * roadLength-16f));
+									daxiaM.SendMessage("ChangeXY",(colNum * roadLength-roadLength));
 								}else{
 									Instantiate (suiRoad1Ob, new Vector3 (cur_x, cur_y, colNum * roadLength), Quaternion.identity);
 								}
